@@ -221,7 +221,10 @@ namespace BranoTec
             //always delete first;
             if (File.Exists(BackupToFileName))
             {
-                File.Delete(BackupToFileName);
+                // A file that is locked or may not be deleted fails the backup instead of crashing.
+                try { File.Delete(BackupToFileName); }
+                catch (IOException) { return false; }
+                catch (UnauthorizedAccessException) { return false; }
             }
             RegistryKey KeyPath = Registry.CurrentUser;
             string BackupKeyOnly = "Level1Remove";// "HKEY_CURRENT_USER\Software\Microsoft\Office\9.0\Outlook\Security\Level1Remove"
@@ -386,33 +389,40 @@ namespace BranoTec
             bool fileExists = File.Exists(BackupToFileName);
             // The writer opens in append mode. Whether the header is needed is decided from
             // fileExists, which is checked before the StreamWriter creates the file.
-            TextWriter us = new StreamWriter(BackupToFileName, true);
-            if (!fileExists)
+            // A file that cannot be created or written returns false, so the caller can ask
+            // whether to go on without a backup.
+            try
             {
-                //brand new file
-                WriteRegistryFileHeader(us);
+                TextWriter us = new StreamWriter(BackupToFileName, true);
+                if (!fileExists)
+                {
+                    //brand new file
+                    WriteRegistryFileHeader(us);
+                }
+                RegistryKey reg;
+                if (!String.IsNullOrEmpty(SingleValue))
+                {
+                    us.WriteLine("");
+                    // rootKey.Name is "HKEY_CURRENT_USER" here, which gives a section such as
+                    // [HKEY_CURRENT_USER\Software\Microsoft\Office\12.0\Outlook\Security].
+                    us.WriteLine("[" + rootKey.Name + "\\" + _FullRegistryKey + "]");
+                    // The value is read through GetRegistryValue, so it comes from the version in
+                    // _RegistryKeyPart2, not from rootKey. Quotes or backslashes in the value are
+                    // written as they are, without escaping.
+                    us.WriteLine("\"" + SingleValue + "\"=\"" + GetRegistryValue(SingleValue, "") + "\"");
+                    us.WriteLine("");
+                    us.Close();
+                }
+                else
+                {
+                    reg = rootKey.OpenSubKey(_FullRegistryKey);
+                    WriteRegistryFileKey(us, reg);
+                    us.WriteLine("");
+                    us.Close();
+                }
             }
-            RegistryKey reg;
-            if (!String.IsNullOrEmpty(SingleValue))
-            {
-                us.WriteLine("");
-                // rootKey.Name is "HKEY_CURRENT_USER" here, which gives a section such as
-                // [HKEY_CURRENT_USER\Software\Microsoft\Office\12.0\Outlook\Security].
-                us.WriteLine("[" + rootKey.Name + "\\" + _FullRegistryKey + "]");
-                // The value is read through GetRegistryValue, so it comes from the version in
-                // _RegistryKeyPart2, not from rootKey. Quotes or backslashes in the value are
-                // written as they are, without escaping.
-                us.WriteLine("\"" + SingleValue + "\"=\"" + GetRegistryValue(SingleValue, "") + "\"");
-                us.WriteLine("");
-                us.Close();
-            }
-            else
-            {
-                reg = rootKey.OpenSubKey(_FullRegistryKey);
-                WriteRegistryFileKey(us, reg);
-                us.WriteLine("");
-                us.Close();
-            }
+            catch (IOException) { return false; }
+            catch (UnauthorizedAccessException) { return false; }
             return true;
         }
 

@@ -179,6 +179,9 @@ namespace ObdeTec.Tests
                 using (RegistryModForm form = OpenForm())
                 {
                     Assert.True((bool)CallPrivate(form, "BackupRegistryForThisProgram", file));
+                    // A file that cannot be created fails the backup instead of throwing.
+                    string unwritable = Path.Combine(file + ".missing", "backup.reg");
+                    Assert.False((bool)CallPrivate(form, "BackupRegistryForThisProgram", unwritable));
                 }
                 string section = "[HKEY_CURRENT_USER\\Software\\Microsoft\\Office\\{0}\\Outlook\\Security]";
                 string[] expected =
