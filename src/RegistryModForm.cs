@@ -152,10 +152,10 @@ namespace BranoTec
                     for (i = 0; i <= iCount - 1; i++)
                     {
                         s = listBox1.Items[i].ToString();
-                        // This is an exact, case-sensitive match against the built-in list. A
-                        // stored extension that is not listed, or differs only in case, is dropped
-                        // from both boxes, and the next save does not write it back.
-                        if (s == str)
+                        // This is a case-sensitive match of the trimmed entry against the built-in
+                        // list. A stored extension that is not listed, or differs only in case, is
+                        // dropped from both boxes, and the next save does not write it back.
+                        if (s == str.Trim())
                         {
                             listBox1.Items.Remove(s);
                             listBox2.Items.Add(s);
