@@ -280,6 +280,7 @@ namespace BranoTec
             // SetRegistryValue would otherwise create the key for versions that are not installed.
             if (oKey != null)
             {
+                oKey.Close();
                 SetRegistryValue(key, "Level1Remove", value);
             }
 
@@ -287,6 +288,7 @@ namespace BranoTec
             oKey = KeyPath.OpenSubKey(_RegistryKeyPart1 + key + _RegistryKeyPart3);
             if (oKey != null)
             {
+                oKey.Close();
                 SetRegistryValue(key, "Level1Remove", value);
             }
 
@@ -294,6 +296,7 @@ namespace BranoTec
             oKey = KeyPath.OpenSubKey(_RegistryKeyPart1 + key + _RegistryKeyPart3);
             if (oKey != null)
             {
+                oKey.Close();
                 SetRegistryValue(key, "Level1Remove", value);
             }
 
@@ -301,6 +304,7 @@ namespace BranoTec
             oKey = KeyPath.OpenSubKey(_RegistryKeyPart1 + key + _RegistryKeyPart3);
             if (oKey != null)
             {
+                oKey.Close();
                 SetRegistryValue(key, "Level1Remove", value);
             }
 
